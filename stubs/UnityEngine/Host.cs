@@ -23,7 +23,7 @@ namespace UnityEngine
         /// <summary>Starts a fresh player: no scene, the given data folder and screen, a seeded Random.</summary>
         public static void Reset(string persistentDataPath, int seed = 0, int width = 1000, int height = 600)
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects.ToList()) Remove(g);
             objects.Clear(); pendingDestroy.Clear(); touching.Clear(); pendingLevel = null;
             Directory.CreateDirectory(persistentDataPath);
             Application.persistentDataPath = persistentDataPath;
