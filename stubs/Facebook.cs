@@ -14,7 +14,6 @@ namespace Facebook.Unity
 {
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
     public delegate void InitDelegate();
-    public delegate void HideUnityDelegate(bool isUnityShown);
     public enum HttpMethod { GET, POST, DELETE }
 
     public interface IResult
@@ -26,14 +25,13 @@ namespace Facebook.Unity
     }
     public interface IGraphResult : IResult { Texture2D Texture { get; } }
     public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
-    public interface IAppRequestResult : IResult { string RequestID { get; } IEnumerable<string> To { get; } }
+    public interface IAppRequestResult : IResult { }
     public interface IPayResult : IResult { }
 
     public class AccessToken
     {
         public static AccessToken CurrentAccessToken { get; internal set; }
         public string UserId { get; internal set; }
-        public IEnumerable<string> Permissions { get; internal set; }
     }
 
     class Result : IGraphResult, ILoginResult, IAppRequestResult, IPayResult
@@ -43,8 +41,6 @@ namespace Facebook.Unity
         public bool Cancelled { get; set; }
         public Texture2D Texture { get; set; }
         public AccessToken AccessToken { get; set; }
-        public string RequestID { get; set; }
-        public IEnumerable<string> To { get; set; }
         public IDictionary<string, object> ResultDictionary
         {
             get { return RawResult.StartsWith("{") ? (IDictionary<string, object>)Plain(JsonNode.Parse(RawResult)) : null; }
@@ -83,7 +79,7 @@ namespace Facebook.Unity
         static JsonObject Server() { return JsonNode.Parse(File.ReadAllText(serverFile)).AsObject(); }
         static void Save(JsonObject server) { File.WriteAllText(serverFile, server.ToJsonString(new JsonSerializerOptions { WriteIndented = true })); }
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        public static void Init(InitDelegate onInitComplete = null)
         {
             IsInitialized = true;
             onInitComplete?.Invoke();
@@ -96,7 +92,7 @@ namespace Facebook.Unity
             else
             {
                 string id = (string)Server()["player"]["id"];
-                AccessToken.CurrentAccessToken = new AccessToken { UserId = id, Permissions = permissions?.ToList() ?? new List<string>() };
+                AccessToken.CurrentAccessToken = new AccessToken { UserId = id };
                 r = Result.Of(new JsonObject { ["user_id"] = id, ["access_token"] = "stand-in-" + id });
                 r.AccessToken = AccessToken.CurrentAccessToken;
             }
@@ -171,8 +167,6 @@ namespace Facebook.Unity
                 requests.Add(new JsonObject { ["id"] = id, ["from"] = AccessToken.CurrentAccessToken.UserId, ["message"] = message, ["title"] = title, ["to"] = new JsonArray(recipients.Select(s => (JsonNode)s).ToArray()) });
                 Save(server);
                 r = Result.Of(new JsonObject { ["request"] = id, ["to"] = string.Join(",", recipients) });
-                r.RequestID = id;
-                r.To = recipients;
             }
             callback?.Invoke(r);
         }

@@ -31,22 +31,21 @@ public static class FBGraph {
 
 	public static void GetFriends()
 	{
-		FB.API("/me/friends?fields=id,first_name,name,picture&limit=100", HttpMethod.GET, delegate(IGraphResult result)
-		{
-			if (!answered(result))
-				return;
-			s_playing = result.ResultDictionary["data"] as List<object>;
-			mergeFriends();
-		});
+		getFriendList("/me/friends?fields=id,first_name,name,picture&limit=100", delegate(List<object> data) { s_playing = data; });
 	}
 
 	public static void GetInvitableFriends()
 	{
-		FB.API("/me/invitable_friends?fields=id,first_name,name,picture&limit=100", HttpMethod.GET, delegate(IGraphResult result)
+		getFriendList("/me/invitable_friends?fields=id,first_name,name,picture&limit=100", delegate(List<object> data) { s_invitable = data; });
+	}
+
+	private static void getFriendList(string query, Action<List<object>> store)
+	{
+		FB.API(query, HttpMethod.GET, delegate(IGraphResult result)
 		{
 			if (!answered(result))
 				return;
-			s_invitable = result.ResultDictionary["data"] as List<object>;
+			store(result.ResultDictionary["data"] as List<object> ?? new List<object>());
 			mergeFriends();
 		});
 	}

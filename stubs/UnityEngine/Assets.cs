@@ -6,23 +6,16 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        /// <summary>Takes a PNG's size from its header; false for anything that is not a PNG.</summary>
+        public Texture2D(int width, int height) { }
+        /// <summary>True for PNG data; nothing is drawn here, so the pixels are not kept.</summary>
         public bool LoadImage(byte[] data)
         {
             byte[] png = { 0x89, 0x50, 0x4E, 0x47 };
-            if (data == null || data.Length < 24 || !data.Take(4).SequenceEqual(png)) return false;
-            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            return true;
+            return data != null && data.Take(4).SequenceEqual(png);
         }
     }
 

@@ -46,9 +46,7 @@ namespace UnityEngine
         internal bool m_active = true;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -114,10 +112,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 
     public class Coroutine
     {
@@ -132,6 +127,11 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
+            if (!live)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                return null;
+            }
             Coroutine c = new Coroutine(routine);
             if (Host.Step(this, c)) coroutines.Add(c);
             return c;
@@ -164,7 +164,6 @@ namespace UnityEngine
             Host.Refresh(gameObject);
         }
         public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name && !c.destroyed); }
-        public int childCount { get { return children.Count; } }
     }
 
     public class RectTransform : Transform

@@ -132,7 +132,6 @@ namespace UnityEngine
         /// <summary>One frame: Start, physics, Update, coroutines, OnGUI, then destroyed objects leave.</summary>
         public static void Frame()
         {
-            Time.frameCount++;
             ForScripts(m => { if (!m.started) { m.started = true; Send(m, "Start"); } });
             Physics();
             ForScripts(m => { if (m.started) Send(m, "Update"); });

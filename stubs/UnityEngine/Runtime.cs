@@ -55,7 +55,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get { return timeScale / 60f; } }
-        public static int frameCount { get; internal set; }
     }
 
     public static class Screen
