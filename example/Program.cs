@@ -20,6 +20,12 @@ public static class Program
             else if (args[i] == "--seed") seed = int.Parse(args[++i]);
             else scene = args[i];
         }
+        Scenes.Register();
+        if (!Host.HasScene(scene))
+        {
+            Console.Error.WriteLine("no scene named " + scene + "; the scenes are menu, menu_part, game_scene, shop and pay");
+            return 2;
+        }
         Start(scene, data, graph ?? SampleGraph(data), seed);
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -45,7 +51,6 @@ public static class Program
         Host.Reset(data, seed);
         Facebook.Unity.FB.UseServerFile(graph);
         Scenes.Register();
-        if (!Host.HasScene(scene)) throw new ArgumentException("no scene named " + scene);
         Host.LoadScene(scene);
         Host.Frame();
     }
