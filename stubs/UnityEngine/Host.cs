@@ -21,7 +21,7 @@ namespace UnityEngine
         static bool loading;
 
         /// <summary>Starts a fresh player: no scene, the given data folder and screen, a seeded Random.</summary>
-        public static void Reset(string persistentDataPath, int seed = 0, int width = 1000, int height = 600)
+        public static void Reset(string persistentDataPath, int seed)
         {
             foreach (GameObject g in objects.ToList()) Remove(g);
             objects.Clear(); pendingDestroy.Clear(); touching.Clear(); pendingLevel = null;
@@ -31,7 +31,7 @@ namespace UnityEngine
             PlayerPrefs.Load();
             Random.InitState(seed);
             Time.timeScale = 1;
-            Screen.SetResolution(width, height, false);
+            Screen.SetResolution(1000, 600, false);
             Input.Clear();
             GUI.Clear();
         }
