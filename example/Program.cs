@@ -46,11 +46,11 @@ public static class Program
         return Path.Combine(folder, "graph.json");
     }
 
+    /// <summary>A fresh player in the named scene (Scenes.Register must have run).</summary>
     public static void Start(string scene, string data, string graph, int seed)
     {
         Host.Reset(data, seed);
         Facebook.Unity.FB.UseServerFile(graph);
-        Scenes.Register();
         Host.LoadScene(scene);
         Host.Frame();
     }

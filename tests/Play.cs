@@ -29,6 +29,7 @@ static class Play
         GameStateManager.Scores = new List<object>();
         GameStateManager.FriendImages = new Dictionary<string, Texture>();
         UnityPurchasing.ApproveForTest(false);
+        Scenes.Register();
         Program.Start(scene, Data, Graph, 7);
     }
 

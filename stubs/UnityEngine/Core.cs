@@ -133,7 +133,7 @@ namespace UnityEngine
                 return null;
             }
             Coroutine c = new Coroutine(routine);
-            if (Host.Step(this, c)) coroutines.Add(c);
+            if (Host.Step(c)) coroutines.Add(c);
             return c;
         }
         public static void print(object message) { Debug.Log(message); }

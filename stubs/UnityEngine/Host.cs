@@ -2,7 +2,6 @@
 // Update, coroutines, OnGUI, end-of-frame destroy), Instantiate and the player's taps.
 // The example (and the tests) drive it through the public members below.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -23,8 +22,8 @@ namespace UnityEngine
         /// <summary>Starts a fresh player: no scene, the given data folder and screen, a seeded Random.</summary>
         public static void Reset(string persistentDataPath, int seed)
         {
-            foreach (GameObject g in objects.ToList()) Remove(g);
-            objects.Clear(); pendingDestroy.Clear(); touching.Clear(); pendingLevel = null;
+            Unload();
+            pendingDestroy.Clear(); pendingLevel = null;
             Directory.CreateDirectory(persistentDataPath);
             Application.persistentDataPath = persistentDataPath;
             Application.loadedLevelName = "";
@@ -42,13 +41,19 @@ namespace UnityEngine
         /// <summary>Destroys the current scene and builds the named one; its scripts wake at the end.</summary>
         public static void LoadScene(string name)
         {
-            foreach (GameObject g in objects.ToList()) Remove(g);
-            objects.Clear(); touching.Clear();
+            Unload();
             Application.loadedLevelName = name;
             loading = true;
             try { scenes[name](); }
             finally { loading = false; }
             foreach (GameObject g in objects.ToList()) Refresh(g);
+        }
+
+        /// <summary>Destroys every object of the current scene, sending OnDisable.</summary>
+        static void Unload()
+        {
+            foreach (GameObject g in objects.ToList()) Remove(g);
+            objects.Clear(); touching.Clear();
         }
 
         internal static void RequestLoad(string name)
@@ -119,7 +124,7 @@ namespace UnityEngine
         }
 
         /// <summary>Advances a coroutine; false once it has ended.</summary>
-        internal static bool Step(MonoBehaviour owner, Coroutine c)
+        internal static bool Step(Coroutine c)
         {
             try { return c.routine.MoveNext(); }
             catch (Exception e)
@@ -141,7 +146,7 @@ namespace UnityEngine
                 {
                     if (c.routine.Current is WWW www && !www.isDone) continue;
                     if (!m.live || !m.coroutines.Contains(c)) continue;
-                    if (!Step(m, c)) m.coroutines.Remove(c);
+                    if (!Step(c)) m.coroutines.Remove(c);
                 }
             });
             GUI.BeginFrame();
