@@ -32,7 +32,6 @@ namespace UnityEngine
             Time.timeScale = 1;
             Screen.SetResolution(1000, 600, false);
             Input.Clear();
-            GUI.Clear();
         }
 
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
@@ -49,11 +48,12 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToList()) Refresh(g);
         }
 
-        /// <summary>Destroys every object of the current scene, sending OnDisable.</summary>
+        /// <summary>Destroys every object of the current scene, sending OnDisable, and the controls it drew.</summary>
         static void Unload()
         {
             foreach (GameObject g in objects.ToList()) Remove(g);
             objects.Clear(); touching.Clear();
+            GUI.Clear();
         }
 
         internal static void RequestLoad(string name)
