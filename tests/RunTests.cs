@@ -131,6 +131,21 @@ public class TrackTests
         Assert.Equal(new[] { "indoor_1floor(Clone)", "mail_indoor01(Clone)" }, sections.Skip(sections.Count - 2));
         Assert.Contains(Host.All(), g => g.name == "doors(Clone)");
     }
+
+    [Fact]
+    public void EnteringTheCoinTrainStateLaysItsTrains()
+    {
+        Play.Start("game_scene");
+        while (Track.add_item != add_state.add_coin_train)
+        {
+            Track.add_item = add_state.add_no_coin_moving_train;
+            Track.add_no_coin_moving_train_counter = 5;
+            Track.add_im();
+        }
+        int trains = Host.All().Count(g => g.name == "train02(Clone)");
+        Track.add_im();
+        Assert.Equal(trains + 3, Host.All().Count(g => g.name == "train02(Clone)"));
+    }
 }
 
 public class MovingObstacleTests

@@ -1382,9 +1382,7 @@ public class Add_Environment : MonoBehaviour
 				else if(Random.Range(0,11) % 5 == 4)
 				{
 					add_item=add_state.add_coin_train;
-					// The counter is incremented here rather than reset. The spawn in
-					// add_coin_train only runs when the counter is 0 on entry.
-					add_coin_train_counter=add_coin_train_counter + 1;
+					add_coin_train_counter=0;
 				}
 			}
 			add_no_coin_moving_train_counter=add_no_coin_moving_train_counter + 1;
@@ -1499,8 +1497,8 @@ public class Add_Environment : MonoBehaviour
 			{
 				if(Random.Range(0,3) == 0)
 				{
-					add_sale(startPos + new Vector3(Random.Range(- (1),0) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
-					add_sale(startPos + new Vector3(Random.Range(- (1),0) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
+					add_sale(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
+					add_sale(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
 				}
 				
 				else if(Random.Range(0,3) == 1)
@@ -1530,8 +1528,8 @@ public class Add_Environment : MonoBehaviour
 		case add_state.no_add_shop:
 			if(Random.Range(0,2) == 0)
 			{
-				add_sale(startPos + new Vector3(Random.Range(- (1),0) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
-				add_sale(startPos + new Vector3(Random.Range(- (1),0) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
+				add_sale(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
+				add_sale(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
 			}
 			
 			else if(Random.Range(0,2) == 1)
