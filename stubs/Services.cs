@@ -14,6 +14,7 @@ public static class AdColony
     public static Action OnVideoStarted;
     public static Action<bool> OnVideoFinished;
     public static Action<bool, string> OnAdAvailabilityChange;
+    public static Action<bool, string, int> OnV4VCResult;
 
     public static void Configure(string appVersion, string appId, params string[] zoneIds)
     {
@@ -31,7 +32,13 @@ public static class AdColony
         OnVideoFinished?.Invoke(true);
         return true;
     }
-    public static bool OfferV4VC(bool showPopup, string zoneId) { return ShowVideoAd(zoneId); }
+    /// <summary>Plays the rewarded video at once and reports its reward: one unit of the zone's currency.</summary>
+    public static bool OfferV4VC(bool showPopup, string zoneId)
+    {
+        bool shown = ShowVideoAd(zoneId);
+        OnV4VCResult?.Invoke(shown, "coin", 1);
+        return shown;
+    }
 }
 
 namespace ChartboostSDK

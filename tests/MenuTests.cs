@@ -135,7 +135,7 @@ public class AdsTests
         Assert.True(Adcolony_insert.ad_colony.canPlayVieo());
         string log = Play.Do("send Adcolony Watch_For_Coin");
         Assert.Contains("On Video Started", log);
-        Assert.Contains("IsV4VCAvailable false", log);
+        Assert.Contains("V4VC SUCCESS: name = coin, amount = 1", log);
         Assert.Equal(500, Play.Saved.total_coin);
         AdColony.Configure("1.0", "app");                     // no zone has an ad now
         Assert.False(Adcolony_insert.ad_colony.canPlayVieo());

@@ -55,7 +55,7 @@ public class ContinuePopupTests
     public void WatchingAVideoContinuesWithOneMoreLife()
     {
         Play.Start("game_scene");
-        Play.Do("frames 10", "send Play_GUI showPopup");
+        Play.Do("frames 10", "send Play_GUI showPopup", "tap 50 20");   // the pause button leaves the popup's pause alone
         Assert.Equal("Watch video to continue run", Play.Text("ContinueText"));
         Assert.True(GameAttribute.gameAttribute.pause);
         Play.Do("click Continue");

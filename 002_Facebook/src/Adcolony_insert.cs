@@ -53,13 +53,14 @@ public class Adcolony_insert : MonoBehaviour {
         AdColony.OnAdAvailabilityChange = OnAdAvailabilityChange;
         
         // The ids passed here must match the zones queried later by availability checks.
-        AdColony.Configure (version, iOS_appId, iOS_zoneId1, iOS_zoneId2);
+        AdColony.Configure (version, iOS_appId, iOS_zoneId1, iOS_zoneId2, iOS_v4vcId);
 
         // The handlers are assigned again after Configure, so they stay set even if configuring
         // replaces them.
         AdColony.OnVideoStarted = OnVideoStarted;
         AdColony.OnVideoFinished = OnVideoFinished;
         AdColony.OnAdAvailabilityChange = OnAdAvailabilityChange;
+        AdColony.OnV4VCResult = OnV4VCResult;
 
 
         Chartboost.init ("YOUR_CHARTBOOST_APP_ID", "YOUR_CHARTBOOST_APP_SIGNATURE");

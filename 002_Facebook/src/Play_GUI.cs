@@ -193,7 +193,7 @@ public class Play_GUI : MonoBehaviour {
 			{
 				if(!GameAttribute.gameAttribute.pause)
 					GameAttribute.gameAttribute.pause = true;
-				else
+				else if(!m_wndPopup.activeSelf)
 					GameAttribute.gameAttribute.pause = false;
 			}
 			
