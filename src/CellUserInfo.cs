@@ -12,7 +12,7 @@ public class CellUserInfo : MonoBehaviour {
 	public Text     m_txtScore;
 	public Toggle   m_toggleSelect;
 
-	public void setUserInfor(InviteFriends owner, Texture photo, string name, string id)
+	public void setUserInfo(InviteFriends owner, Texture photo, string name, string id)
 	{
 		if (photo != null)
 			setUserPhoto(photo);
@@ -23,7 +23,7 @@ public class CellUserInfo : MonoBehaviour {
 
 		// Rows are reused, so the toggle answers only for the friend shown now.
 		m_toggleSelect.onValueChanged.RemoveAllListeners();
-		m_toggleSelect.onValueChanged.AddListener(delegate(bool isOn) { owner.addFirend(id, isOn); });
+		m_toggleSelect.onValueChanged.AddListener(delegate(bool isOn) { owner.addFriend(id, isOn); });
 	}
 
 	public void setUserPhoto(Texture photo)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GlobalController : object
 {
-		public static bool IsGameRunnig;
+		public static bool IsGameRunning;
 		public static bool IsGamePause;
     public static int GameCurrentScore = 0;
 	public static GameEnvManager gameEnvManager;

@@ -41,7 +41,7 @@ public class InviteFriends : MonoBehaviour
             if (GameStateManager.m_nUIIndex == 0)
             {
                 m_btnInvite.gameObject.SetActive(true);
-                // Stays disabled until addFirend selects at least one friend.
+                // Stays disabled until addFriend selects at least one friend.
                 m_btnInvite.interactable = false;
 
                 m_txtTitle.text = "Invite Friends";
@@ -243,7 +243,7 @@ public class InviteFriends : MonoBehaviour
                     pictureFriend = null;
                 }                    
               
-                cell.setUserInfor(this, pictureFriend, friendName, friendID);
+                cell.setUserInfo(this, pictureFriend, friendName, friendID);
 
                 ++cellIndex;
             }
@@ -342,8 +342,8 @@ public class InviteFriends : MonoBehaviour
                         if (pictureTexture1 != null)
                         {
                             GameStateManager.FriendImages[strID] = pictureTexture1;
-                            CellUserInfo cell11 = m_contentsList[strID];
-                            cell11.setUserPhoto(pictureTexture1);
+                            CellUserInfo cell1 = m_contentsList[strID];
+                            cell1.setUserPhoto(pictureTexture1);
                         }
                     });
                     pictureFriend = null;
@@ -355,11 +355,11 @@ public class InviteFriends : MonoBehaviour
             // A post happens at most once per redraw, after every row is built.
             if (bPost)
             {
-                StartCoroutine(postSocre());
+                StartCoroutine(postScore());
             }
         }
 
-        IEnumerator postSocre()
+        IEnumerator postScore()
         {
             FBShare.PostScore(GameStateManager.HighScore, null);
             yield return 0;
@@ -370,7 +370,7 @@ public class InviteFriends : MonoBehaviour
 
         }
 
-        public void addFirend(string strUserID, bool bAdd)
+        public void addFriend(string strUserID, bool bAdd)
         {
             if (bAdd)
             {

@@ -27,10 +27,10 @@ public class Play_GUI : MonoBehaviour {
 	public int mase_time   = 0;
 	public bool decrease_life = false;
 	
-	float x1 = 0;
-	float y1 = 0;
-	float x2 = 0;
-	float y2 = 0;
+	float minusLifeWidth = 0;
+	float minusLifeHeight = 0;
+	float minusLifeX = 0;
+	float minusLifeY = 0;
 	
 	private string     directPath;
     private string     sub_dir_path;
@@ -49,7 +49,7 @@ public class Play_GUI : MonoBehaviour {
 	public int				m_nPopIndex;        // 0: reward advert_1, 1: reward advert_2; 2: Facebook sharing; 3: Normal Game Ranking;
 	public int				m_nSelAnswer;
 
-	bool                    m_bShowVide = false;
+	bool                    m_bShowVideo = false;
 
 	void Start ()
 	{
@@ -106,9 +106,9 @@ public class Play_GUI : MonoBehaviour {
 
 	public void OnClickContinue()
 	{
-		if ((!m_bShowVide) && Adcolony_insert.ad_colony.canPlayVieo ()) {
+		if ((!m_bShowVideo) && Adcolony_insert.ad_colony.canPlayVieo ()) {
 			if (m_nPopIndex == 0 || m_nPopIndex == 1) {
-				m_bShowVide = true;
+				m_bShowVideo = true;
 				m_btnContinue.text	=	"Continue";
 				Adcolony_insert.ad_colony.Watch_For_Coin();
 				return;
@@ -116,16 +116,16 @@ public class Play_GUI : MonoBehaviour {
 
 		}
 		
-		if((!m_bShowVide) && m_nPopIndex == 2) 
+		if((!m_bShowVideo) && m_nPopIndex == 2) 
 		{
 			Prime31.SS_PluginManager.Instance().OnLogin(0,FBLoginSuccess);
 			return;
 		} 
 		
-		if(!m_bShowVide && m_nPopIndex == 3)
+		if(!m_bShowVideo && m_nPopIndex == 3)
 			return;
 		
-		if(m_bShowVide) 
+		if(m_bShowVideo) 
 		{
 			resumeGame();      // when choose yes, go back;
 			return;
@@ -134,7 +134,7 @@ public class Play_GUI : MonoBehaviour {
 	
 	void FBLoginSuccess()
 	{
-		m_bShowVide = true;
+		m_bShowVideo = true;
 		m_btnContinue.text	=	"Continue";
 	}
 
@@ -149,7 +149,7 @@ public class Play_GUI : MonoBehaviour {
 	{
 		m_nPopIndex++;
 		m_nPopIndex %= 4;
-		m_bShowVide = false;
+		m_bShowVideo = false;
 
 		m_nSelAnswer		=	0;
 		m_wndPopup.SetActive(false);
@@ -186,7 +186,7 @@ public class Play_GUI : MonoBehaviour {
 	
 	void OnGUI()
 	{	
-		if(!m_bShowVide)
+		if(!m_bShowVideo)
 		{
 			GUI.skin = pauseSkin;
 			if(GUI.Button(new Rect(0,0 , Screen.width*0.12f , Screen.height*0.07f),""))
@@ -307,14 +307,14 @@ public class Play_GUI : MonoBehaviour {
 			GUI.skin = minus_life;			
 			if(decrease_life)
 			{
-				x1 = x1 + Screen.width*0.01f;
-				y1 = y1 + Screen.height*0.01f;
-				x2 = Screen.width/2f - x1/2;
-				y2 = Screen.height/2f - y1;
-				GUI.Box(new Rect(x2 , y2 , x1 , y1),"");
-				if(y2<0)
+				minusLifeWidth = minusLifeWidth + Screen.width*0.01f;
+				minusLifeHeight = minusLifeHeight + Screen.height*0.01f;
+				minusLifeX = Screen.width/2f - minusLifeWidth/2;
+				minusLifeY = Screen.height/2f - minusLifeHeight;
+				GUI.Box(new Rect(minusLifeX , minusLifeY , minusLifeWidth , minusLifeHeight),"");
+				if(minusLifeY<0)
 				{
-					x1 = 0; y1 = 0; x2 = 0;	y2 = 0;
+					minusLifeWidth = 0; minusLifeHeight = 0; minusLifeX = 0;	minusLifeY = 0;
 					decrease_life = false;
 				}
 			}
