@@ -5,8 +5,6 @@ using System;
 
 using BraviLix;
 
-using EnvironmentVar;
-
 public class ADCVideoZone
 {
     public ADCVideoZoneType zoneType;

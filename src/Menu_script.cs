@@ -2,7 +2,6 @@ using UnityEngine;
 
 
 using Prime31;
-using IAP.Stores;
 
 public class Menu_script : MonoBehaviour {
 

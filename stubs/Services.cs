@@ -1,6 +1,5 @@
-// Stand-ins for the ad services (AdColony, ChartboostSDK.Chartboost), Prime31's GUI base class,
-// the BraviLix console logger, and the namespaces EnvironmentVar and IAP.Stores, of which
-// nothing is called.
+// Stand-ins for the ad services (AdColony, ChartboostSDK.Chartboost), Prime31's GUI base class
+// and the BraviLix console logger.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -61,6 +60,3 @@ namespace BraviLix
         public static void Log(string message) { Debug.Log(message); }
     }
 }
-
-namespace EnvironmentVar { internal static class Nothing { } }
-namespace IAP.Stores { internal static class Nothing { } }
