@@ -94,10 +94,6 @@ public class GameEnvManager {
 			// file.
 			MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(data));
 			
-			
-			XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
-
-			
 			return ser.Deserialize( XmlReader.Create( memoryStream ) ) as GameEnvManager;
 		}
 		
@@ -125,24 +121,12 @@ public class GameEnvManager {
 
 						xmlSerializer.Serialize(xmlTextWriter, this);
 
-						memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
 						stringData = UTF8ByteArrayToString(memoryStream.ToArray());
 						
 					
-						StreamWriter sw;
 						FileInfo t = new FileInfo(assetPath);
-						// Both branches call CreateText, which truncates an existing file, so the
-						// result is the same either way.
-						if (!t.Exists)
-						{
-							
-							sw = t.CreateText();
-						}
-						else
-						{
-							
-							sw = t.CreateText();
-						}
+						// CreateText makes the file or truncates an existing one.
+						StreamWriter sw = t.CreateText();
 						
 				
 						

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GlobalController : object
+public class GlobalController
 {
 		public static bool IsGameRunning;
 		public static bool IsGamePause;
