@@ -48,11 +48,11 @@ public class Menu_Script : MonoBehaviour
         // Only parity matters: odd unmutes the music source, even mutes it.
         if ((GlobalController.gameEnvManager.musicon_off%2)==1)
         {
-            ((AudioSource)GameObject.Find("GameObject").GetComponent<AudioSource>()).mute=false;
+            GameObject.Find("GameObject").GetComponent<AudioSource>().mute=false;
         }
         else
         {
-            ((AudioSource)GameObject.Find("GameObject").GetComponent<AudioSource>()).mute=true;
+            GameObject.Find("GameObject").GetComponent<AudioSource>().mute=true;
         }
     }
 	
@@ -61,44 +61,41 @@ public class Menu_Script : MonoBehaviour
     {
         if (main_menu)	
         {
-            string app_id = "YOUR_FACEBOOK_APP_ID";
-            string post_url = "http://www.facebook.com/dialog/feed";
-			
 			GUI.skin = facebook;
-            // Buttons are laid out as fractions of the screen, e.g. x = 0.02 × 1000 = 20 px wide
-            // screen.
-            if (GUI.Button(new Rect(((Screen.width * 0.02f)), ((Screen.height * 0.9f)), ((Screen.width * 0.15f)), ((Screen.height * 0.1f))), string.Empty))
+            // Buttons are laid out as fractions of the screen, e.g. x = 0.02 × 1000 = 20 px on a
+            // 1000 px wide screen.
+            if (GUI.Button(new Rect(Screen.width * 0.02f, Screen.height * 0.9f, Screen.width * 0.15f, Screen.height * 0.1f), string.Empty))
             	{
                     // Marks a pending share in the settings and persists it at once to option.xml.
                     GlobalController.gameEnvManager.scoreshare = 1;
-                    GlobalController.gameEnvManager.SaveXml((dataPath + "/option.xml"));
+                    GlobalController.gameEnvManager.SaveXml(dataPath + "/option.xml");
 				}
             
 			GUI.skin = twitter;
-            if (GUI.Button(new Rect(((Screen.width * 0.2f)), ((Screen.height * 0.9f)), ((Screen.width * 0.15f)), ((Screen.height * 0.1f))), string.Empty))
+            if (GUI.Button(new Rect(Screen.width * 0.2f, Screen.height * 0.9f, Screen.width * 0.15f, Screen.height * 0.1f), string.Empty))
             {
 				Application.OpenURL("WWW.twitter.com");
             }
             
 			GUI.skin = shop;
-            if (GUI.Button(new Rect(((Screen.width * 0.55f)), ((Screen.height * 0.6f)), ((Screen.width * 0.45f)), ((Screen.height * 0.4f))), string.Empty))
+            if (GUI.Button(new Rect(Screen.width * 0.55f, Screen.height * 0.6f, Screen.width * 0.45f, Screen.height * 0.4f), string.Empty))
             {
 				Application.LoadLevel("shop");
             }
             GUI.skin = watch_coin;
-            if (GUI.Button(new Rect(((Screen.width * 0.35f)), ((Screen.height * 0.9f)), ((Screen.width * 0.2f)), ((Screen.height * 0.1f))), string.Empty))
+            if (GUI.Button(new Rect(Screen.width * 0.35f, Screen.height * 0.9f, Screen.width * 0.2f, Screen.height * 0.1f), string.Empty))
             {
 				Application.OpenURL("www.facebook.com");
             }
 			
             GUI.skin = option;
-            if (GUI.Button(new Rect(((Screen.width * 0.8f)), ((Screen.height * 0.05f)), ((Screen.width * 0.2f)), ((Screen.height * 0.1f))), string.Empty))
+            if (GUI.Button(new Rect(Screen.width * 0.8f, Screen.height * 0.05f, Screen.width * 0.2f, Screen.height * 0.1f), string.Empty))
             {
 				main_menu = false;
             }
 			
             GUI.skin = taptoplay;
-            if (GUI.Button(new Rect(((Screen.width * 0.5f)), ((Screen.height * 0.3f)), ((Screen.width * 0.4f)), ((Screen.height * 0.15f))), string.Empty))
+            if (GUI.Button(new Rect(Screen.width * 0.5f, Screen.height * 0.3f, Screen.width * 0.4f, Screen.height * 0.15f), string.Empty))
             {
 				Application.LoadLevel("game_scene");
             }
@@ -106,7 +103,7 @@ public class Menu_Script : MonoBehaviour
             GUI.skin = play;
             // Covers the whole screen; drawn last so the earlier buttons still get the click first
             // in IMGUI order.
-            if (GUI.Button(new Rect((((float)(Screen.width * 0))), ((((float)Screen.height) * ((float)0))), (((float)(Screen.width * 1))), (((float)(Screen.height * 1))))
+            if (GUI.Button(new Rect(0, 0, Screen.width, Screen.height)
             , string.Empty))
             {
 				Application.LoadLevel("game_scene");
@@ -123,18 +120,18 @@ public class Menu_Script : MonoBehaviour
                 GUI.skin = music_off;
             }
 			
-            if (GUI.Button(new Rect(((Screen.width * 0.02f)), ((Screen.height * 0.1f)), ((Screen.width * 0.4f)), ((Screen.height * 0.1f))), string.Empty))
+            if (GUI.Button(new Rect(Screen.width * 0.02f, Screen.height * 0.1f, Screen.width * 0.4f, Screen.height * 0.1f), string.Empty))
             {
 				// Each press adds one and flips parity; wrapping after 11 to 0 keeps the odd/even
 				// alternation (11 odd, then 0 even).
-				GlobalController.gameEnvManager.musicon_off = (GlobalController.gameEnvManager.musicon_off + 1);
-                if ((GlobalController.gameEnvManager.musicon_off > 11))
+				GlobalController.gameEnvManager.musicon_off = GlobalController.gameEnvManager.musicon_off + 1;
+                if (GlobalController.gameEnvManager.musicon_off > 11)
                 {
                     GlobalController.gameEnvManager.musicon_off = 0;
                 }
 
 				// Saved on every toggle so the choice survives a restart.
-				GlobalController.gameEnvManager.SaveXml((dataPath + "/option.xml"));
+				GlobalController.gameEnvManager.SaveXml(dataPath + "/option.xml");
             }
             
             
@@ -147,20 +144,20 @@ public class Menu_Script : MonoBehaviour
                 GUI.skin = sounds_off;
             }
             
-			if (GUI.Button(new Rect(((Screen.width * 0.02f)), ((Screen.height * 0.2f)), ((Screen.width * 0.4f)), ((Screen.height * 0.1f))), string.Empty))
+			if (GUI.Button(new Rect(Screen.width * 0.02f, Screen.height * 0.2f, Screen.width * 0.4f, Screen.height * 0.1f), string.Empty))
             {
-                GlobalController.gameEnvManager.soundson_off = (GlobalController.gameEnvManager.soundson_off + 1);
+                GlobalController.gameEnvManager.soundson_off = GlobalController.gameEnvManager.soundson_off + 1;
                 // Same 0..11 cycle as music, so parity alternates across the wrap.
-                if ((GlobalController.gameEnvManager.soundson_off > 11))
+                if (GlobalController.gameEnvManager.soundson_off > 11)
                 {
                     GlobalController.gameEnvManager.soundson_off = 0;
                 }
 
-				GlobalController.gameEnvManager.SaveXml((dataPath + "/option.xml"));
+				GlobalController.gameEnvManager.SaveXml(dataPath + "/option.xml");
             }
 			
             GUI.skin = menu;
-            if (GUI.Button(new Rect(((Screen.width * 0.02f)), ((Screen.height * 0.8f)), ((Screen.width * 0.2f)), ((Screen.height * 0.1f))), string.Empty))
+            if (GUI.Button(new Rect(Screen.width * 0.02f, Screen.height * 0.8f, Screen.width * 0.2f, Screen.height * 0.1f), string.Empty))
             {
 				main_menu = true;
             }
