@@ -20,11 +20,10 @@ public class Cleaner_moving : MonoBehaviour
 		speed = Random.Range(4, 8) * 0.1f;
         // Rounds to the nearest 55.6-unit segment: z = 100 gives (127.8 / 55.6) = 2.
         startpos = (int)((transform.position.z + 27.8f) / 55.6f);
-        int setvalue = 180;
         Quaternion _rotation = transform.rotation;
         // Writes the raw quaternion component, not an angle in degrees; the value is used as it
         // stands.
-        _rotation.y = setvalue;
+        _rotation.y = 180;
         transform.rotation = _rotation;
         posZ = startpos * 55.6f;
         // Read once at Start, so later changes to pretype do not affect an already spawned
@@ -45,60 +44,55 @@ public class Cleaner_moving : MonoBehaviour
         {
             // For types 0, 5, 6 and 7 the position is only clamped back and never advanced by
             // speed.
-            if ((type == 0) || ((((type == 5) || (type == 6)) || (type == 7))))
+            if (type == 0 || type == 5 || type == 6 || type == 7)
             {
 				if (!(transform.position.z >= (posZ - 25)))
 				{
-					float targetZ = (posZ + 25);
 					Vector3 pos = transform.position;
-					pos.z = targetZ;
+					pos.z = posZ + 25;
 					transform.position = pos;
 				}
             }
             else
             {
-                if ((type == 1))
+                if (type == 1)
                 {
 					if (!(transform.position.z >= (posZ - 25)))
 					{
-						float targetZ = (posZ + 25);
 						Vector3 pos = transform.position;
-						pos.z = targetZ;
+						pos.z = posZ + 25;
 						transform.position = pos;
 					}
                 }
                 else
                 {
-                    if ((type == 2))
+                    if (type == 2)
                     {
 						if (!(transform.position.z >= (posZ - 25)))
 						{
-							float targetZ = (posZ + 10);
 							Vector3 pos = transform.position;
-							pos.z = targetZ;
+							pos.z = posZ + 10;
 							transform.position = pos;
 						}
                     }
                     else
                     {
-                        if (((type == 3) || (type == 4)))
+                        if (type == 3 || type == 4)
                         {
                             // Types 3 and 4 use a tighter lower bound of posZ - 10 but reset to
                             // the same posZ + 25.
                             if (!(transform.position.z >= (posZ - 10)))
                             {
-                                float targetZ = (posZ + 25);
                                 Vector3 pos = transform.position;
-                                pos.z = targetZ;
+                                pos.z = posZ + 25;
                                 transform.position = pos;
                             }
                         }
                     }
                 }
                 // Per-frame step, not scaled by Time.deltaTime, so speed depends on frame rate.
-                float nextZ = (transform.position.z - speed);
                 Vector3 nextPos = transform.position;
-                nextPos.z = nextZ;
+                nextPos.z = transform.position.z - speed;
                 transform.position = nextPos;
             }
         }

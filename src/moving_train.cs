@@ -25,9 +25,8 @@ public class moving_train : MonoBehaviour
         }
         if (moving)
         {
-            float nextZ = (transform.position.z - forward);
             Vector3 nextPos = transform.position;
-            nextPos.z = nextZ;
+            nextPos.z = transform.position.z - forward;
             transform.position = nextPos;
         }
     }
