@@ -78,7 +78,7 @@ public class Add_Environment : MonoBehaviour
 		pos=new Vector3[3];
 		for(int i=0;
 		i < 3;
-		i++)pre_train_type[i]=- (1);
+		i++)pre_train_type[i]=-1;
 		type=7;
 		go_shop_ok=0;
 		pretype=7;
@@ -325,8 +325,8 @@ public class Add_Environment : MonoBehaviour
 		{
 			// Random.Range(int,int) excludes its upper bound, so z ranges from -25 to 16 relative
 			// to startPos. x picks one of the three lanes, -1, 0 or 1 times 3.8.
-			pos2.z=Random.Range(- (25),17) + startPos.z;
-			pos2.x=3.8f * (Random.Range(- (1),2));
+			pos2.z=Random.Range(-25,17) + startPos.z;
+			pos2.x=3.8f * (Random.Range(-1,2));
 			switch(en_type)
 			{
 			case 0:
@@ -344,8 +344,8 @@ public class Add_Environment : MonoBehaviour
 			count=Random.Range(6,9);
 			coin_array(pos2,5,count);
 		}
-		item_pos.z=Random.Range(- (25),17) + startPos.z;
-		item_pos.x=3.8f * (Random.Range(- (1),2));
+		item_pos.z=Random.Range(-25,17) + startPos.z;
+		item_pos.x=3.8f * (Random.Range(-1,2));
 		switch(en_type)
 		{
 		case 0:
@@ -369,7 +369,7 @@ public class Add_Environment : MonoBehaviour
 		case 6:
 		case 7:
 			p1.z=startPos.z - 100;
-			p1.x=3.8f * (Random.Range(- (1),2));
+			p1.x=3.8f * (Random.Range(-1,2));
 			p1.y=0;
 			break;
 		default:
@@ -407,7 +407,7 @@ public class Add_Environment : MonoBehaviour
 			case 2:
 				// A lane shift is only made when there is a lane to move into. For a coin row
 				// already in the left lane, x = -3.8, the row stays straight.
-				if(strt.x != - (3.8f))
+				if(strt.x != -3.8f)
 				{
 					if(num < count/2)
 						pos=strt + new Vector3(0,0,5 * num);
@@ -429,7 +429,7 @@ public class Add_Environment : MonoBehaviour
 				else pos=strt + new Vector3(0,0,5 * num);
 				break;
 			case 4:
-				if(strt.x != - (3.8f))
+				if(strt.x != -3.8f)
 				{
 					// Only the first two steps use a spacing of 4, and later ones use 5. For
 					// example, num 1 sits at z+4 and num 2 at z+10.
@@ -500,7 +500,7 @@ public class Add_Environment : MonoBehaviour
 			float pos_y=0;
 			// Random.Range(-1,3) returns -1 to 2. A -1 matches no case, so pos_x stays 0 and the
 			// centre lane is weighted at 2/4.
-			n=Random.Range(- (1),3);
+			n=Random.Range(-1,3);
 			switch(n)
 			{
 			case 0:
@@ -510,7 +510,7 @@ public class Add_Environment : MonoBehaviour
 				pos_x=3.8f;
 				break;
 			case 2:
-				pos_x=- (3.8f);
+				pos_x=-3.8f;
 				break;
 			}
 			// Ground-level types put the cleaner at y 0. Upper-floor types put it at y 7 and
@@ -518,7 +518,7 @@ public class Add_Environment : MonoBehaviour
 			if(type == 0 || type == 5 || type == 6 || type == 7)
 			{
 				
-				pos_z=Random.Range(- (25),25);
+				pos_z=Random.Range(-25,25);
 				pos_z=startPos.z + pos_z;
 				pos_y=0;
 			}
@@ -526,17 +526,17 @@ public class Add_Environment : MonoBehaviour
 			{
 				if(type == 1)
 				{
-					pos_z=Random.Range(- (25),25);
+					pos_z=Random.Range(-25,25);
 					pos_z=startPos.z + pos_z;
 				}
 				else if(type == 2)
 				{
-					pos_z=Random.Range(- (25),10);
+					pos_z=Random.Range(-25,10);
 					pos_z=startPos.z + pos_z;
 				}
 				else if(type == 3 || type == 4)
 				{
-					pos_z=Random.Range(- (10),25);
+					pos_z=Random.Range(-10,25);
 					pos_z=startPos.z + pos_z;
 				}
 				pos_y=7;
@@ -557,7 +557,7 @@ public class Add_Environment : MonoBehaviour
 		pos.y=20;
 		pos.z=startPos.z + 25;
 		Instantiate(cloud,pos, Quaternion.identity);
-		coin_array(new Vector3(3.8f * (Random.Range(- (1),2)),31,pos.z - 25),0,10);
+		coin_array(new Vector3(3.8f * (Random.Range(-1,2)),31,pos.z - 25),0,10);
 		coin_cloud=coin_cloud + 1;
 	}
 	
@@ -570,12 +570,12 @@ public class Add_Environment : MonoBehaviour
 	{
 		Vector3[] pos=null;
 		pos=new Vector3[3];
-		pos[0].x=Random.Range(- (1),2) * 3.8f;
+		pos[0].x=Random.Range(-1,2) * 3.8f;
 		// This retries until the second lane differs from the first. It always terminates because
 		// there are three lanes.
 		while(true)
 		{
-			pos[1].x=Random.Range(- (1),2) * 3.8f;
+			pos[1].x=Random.Range(-1,2) * 3.8f;
 			if(pos[0].x != pos[1].x)break;
 		}
 		pos[2].x=0;
@@ -603,7 +603,7 @@ public class Add_Environment : MonoBehaviour
 			int m=Random.Range(-1,2);
 			if(type == 1)
 			{
-				pos[i].z=Random.Range(- (20),20) + startPos.z;
+				pos[i].z=Random.Range(-20,20) + startPos.z;
 				pos[i].y=7;
 				if(m == 0)Instantiate(banner2,pos[i], Quaternion.identity);
 				if(m == 1)Instantiate(shoping_cart,pos[i], Quaternion.identity);
@@ -615,7 +615,7 @@ public class Add_Environment : MonoBehaviour
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
-					else coin_array_banner(pos[i],- (1));
+					else coin_array_banner(pos[i],-1);
 				}
 				else coin_array_banner(pos[i],1);
 				pos[i].y=0;
@@ -631,7 +631,7 @@ public class Add_Environment : MonoBehaviour
 							else if(m == 1)add_sale(pos[i]);
 							else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 						}
-						else coin_array_banner(pos[i],- (1));
+						else coin_array_banner(pos[i],-1);
 					}
 					else coin_array_banner(pos[i],1);
 				}
@@ -639,7 +639,7 @@ public class Add_Environment : MonoBehaviour
 			}
 			else if(type == 2)
 			{
-				pos[i].z=Random.Range(- (20),5) + startPos.z;
+				pos[i].z=Random.Range(-20,5) + startPos.z;
 				pos[i].y=7;
 				if(m == 0)Instantiate(banner2,pos[i], Quaternion.identity);
 				if(m == 1)Instantiate(shoping_cart,pos[i], Quaternion.identity);
@@ -651,7 +651,7 @@ public class Add_Environment : MonoBehaviour
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
-					else coin_array_banner(pos[i],- (1));
+					else coin_array_banner(pos[i],-1);
 				}
 				else coin_array_banner(pos[i],1);
 				pos[i].y=0;
@@ -667,14 +667,14 @@ public class Add_Environment : MonoBehaviour
 							else if(m == 1)add_sale(pos[i]);
 							else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 						}
-						else coin_array_banner(pos[i],- (1));
+						else coin_array_banner(pos[i],-1);
 					}
 					else coin_array_banner(pos[i],1);
 				}
 			}
 			else if(type == 3 || type == 4)
 			{
-				pos[i].z=Random.Range(- (5),20) + startPos.z;
+				pos[i].z=Random.Range(-5,20) + startPos.z;
 				pos[i].y=7;
 				if(m == 0)Instantiate(banner2,pos[i], Quaternion.identity);
 				if(m == 1)Instantiate(shoping_cart,pos[i], Quaternion.identity);
@@ -686,7 +686,7 @@ public class Add_Environment : MonoBehaviour
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
-					else coin_array_banner(pos[i],- (1));
+					else coin_array_banner(pos[i],-1);
 				}
 				else coin_array_banner(pos[i],1);
 				pos[i].y=0;
@@ -702,7 +702,7 @@ public class Add_Environment : MonoBehaviour
 							else if(m == 1)add_sale(pos[i]);
 							else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 						}
-						else coin_array_banner(pos[i],- (1));
+						else coin_array_banner(pos[i],-1);
 					}
 					else coin_array_banner(pos[i],1);
 				}
@@ -711,7 +711,7 @@ public class Add_Environment : MonoBehaviour
 			{
 				int n=0;
 				n=Random.Range(-1,2);
-				pos[i].z=Random.Range(- (5),20) + startPos.z;
+				pos[i].z=Random.Range(-5,20) + startPos.z;
 				pos[i].y=0;
 				print ("add_banner");
 				if(m==0)
@@ -728,7 +728,7 @@ public class Add_Environment : MonoBehaviour
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
-					else coin_array_banner(pos[i],- (1));
+					else coin_array_banner(pos[i],-1);
 				}
 				else coin_array_banner(pos[i],1);
 			}
@@ -736,7 +736,7 @@ public class Add_Environment : MonoBehaviour
 			{
 				int n=0;
 				n=Random.Range(-1,2);
-				pos[i].z=Random.Range(- (5),20) + startPos.z;
+				pos[i].z=Random.Range(-5,20) + startPos.z;
 				pos[i].y=0;
 				print ("add_banner");
 				if(m==0)
@@ -753,7 +753,7 @@ public class Add_Environment : MonoBehaviour
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
-					else coin_array_banner(pos[i],- (1));
+					else coin_array_banner(pos[i],-1);
 				}
 				else coin_array_banner(pos[i],1);
 			}
@@ -768,7 +768,7 @@ public class Add_Environment : MonoBehaviour
 	{
 		int count=Random.Range(5,7);
 		Vector3 pos1=new Vector3();
-		if(coin_state == - (1))pos1=pos;
+		if(coin_state == -1)pos1=pos;
 		else if(coin_state == 0)
 		{
 			pos1=pos;
@@ -800,92 +800,92 @@ public class Add_Environment : MonoBehaviour
 			if(n1 == 0)
 			{
 				int m=Random.Range(-1,2);
-				if(m == 0)Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
+				if(m == 0)Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
 				coin_array(startPos,4,7);
 			}
 			else
 			{
 				int m=Random.Range(-1,2);
-				if(m == 0)Instantiate(train01,startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)), Quaternion.identity);
+				if(m == 0)Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
 				coin_array(startPos,5,7);
 			}
 			break;
 		case 2:
-			Instantiate(train01,startPos + new Vector3(0,0,Random.Range(- (5),5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(0,0,Random.Range(-5,5)), Quaternion.identity);
 			n2=Random.Range(0,23)%3;
 			if(n2 == 0)
 			{
 				if(n1 == 0)
 				{
 					int m=Random.Range(-1,2);
-					if(m == 0)Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
+					if(m == 0)Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
 					// The row starts 56 units back, one section behind startPos, so it lies inside
 					// the section just spawned.
-					coin_array(startPos + new Vector3(0,0,- (56)),2,11);
+					coin_array(startPos + new Vector3(0,0,-56),2,11);
 				}
 				else
 				{
 					int m=Random.Range(-1,2);
-					if(m == 0)Instantiate(train01,startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)), Quaternion.identity);
-					coin_array(startPos + new Vector3(0,0,- (56)),3,11);
+					if(m == 0)Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					coin_array(startPos + new Vector3(0,0,-56),3,11);
 				}
 			}
 			else if(n2 == 1)
 			{
-				add_sale(startPos + new Vector3(3.8f,0,Random.Range(- (5),5)));
-				add_sale(startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)));
+				add_sale(startPos + new Vector3(3.8f,0,Random.Range(-5,5)));
+				add_sale(startPos + new Vector3(-3.8f,0,Random.Range(-5,5)));
 			}
 			else if(n2 == 2)
 			{
 				int count=Random.Range(6,8);
 				
-				Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
-				int k=Random.Range(- (1),3);
+				Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+				int k=Random.Range(-1,3);
 				// A banner-side coin row begins (count-1)*2.5 ahead. k is taken from -1 to 2, so
 				// the row appears only when k is 0, which is one in four.
 				if(k == 0)coin_array(startPos + new Vector3(3.8f,0,(count - 1) * 2.5f),0,count);
-				Instantiate(banner2,startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)), Quaternion.identity);
-				k=Random.Range(- (1),3);
-				if(k == 0)coin_array(startPos + new Vector3(- (3.8f),0,(count - 1) * 2.5f),0,count);
+				Instantiate(banner2,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+				k=Random.Range(-1,3);
+				if(k == 0)coin_array(startPos + new Vector3(-3.8f,0,(count - 1) * 2.5f),0,count);
 			}
 			break;
 		case 1:
-			Instantiate(train01,startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)), Quaternion.identity);
-			Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
 			n2=Random.Range(0,23)%3;
 			if(n2 == 0)
 			{
-				coin_array(startPos + new Vector3(0,0,- (20)),0,6);
+				coin_array(startPos + new Vector3(0,0,-20),0,6);
 			}
 			else if(n2 == 1)
 			{
-				add_sale(startPos + new Vector3(0,0,Random.Range(- (20),- (10))));
+				add_sale(startPos + new Vector3(0,0,Random.Range(-20,-10)));
 			}
 			else if(n2 == 2)
 			{
 				int count=Random.Range(6,8);
-				Instantiate(banner1,startPos + new Vector3(0,0,Random.Range(- (20),- (10))), Quaternion.identity);
-				int k=Random.Range(- (1),3);
+				Instantiate(banner1,startPos + new Vector3(0,0,Random.Range(-20,-10)), Quaternion.identity);
+				int k=Random.Range(-1,3);
 				if(k == 0)coin_array(startPos + new Vector3(3.8f,0,(count - 1) * 2.5f),0,count);
 			}
 			break;
 		case 3:
-			Instantiate(train01,startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)), Quaternion.identity);
-			Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
 			n2=Random.Range(0,23)%3;
 			if(n2 == 0)
 			{
-				coin_array(startPos + new Vector3(0,0,- (20)),0,6);
+				coin_array(startPos + new Vector3(0,0,-20),0,6);
 			}
 			else if(n2 == 1)
 			{
-				add_sale(startPos + new Vector3(0,0,Random.Range(- (20),- (10))));
+				add_sale(startPos + new Vector3(0,0,Random.Range(-20,-10)));
 			}
 			else if(n2 == 2)
 			{
 				int count=Random.Range(6,8);
-				Instantiate(banner1,startPos + new Vector3(0,0,Random.Range(- (20),- (10))), Quaternion.identity);
-				int k=Random.Range(- (1),3);
+				Instantiate(banner1,startPos + new Vector3(0,0,Random.Range(-20,-10)), Quaternion.identity);
+				int k=Random.Range(-1,3);
 				if(k == 0)coin_array(startPos + new Vector3(3.8f,0,(count - 1) * 2.5f),0,count);
 			}
 			break;
@@ -902,7 +902,7 @@ public class Add_Environment : MonoBehaviour
 		switch(n1)
 		{
 		case 0:
-			Instantiate(train01,startPos + new Vector3(0,0,Random.Range(- (5),5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(0,0,Random.Range(-5,5)), Quaternion.identity);
 			n2=Random.Range(0,23)%3;
 			if(n2 == 0)
 			{
@@ -911,18 +911,18 @@ public class Add_Environment : MonoBehaviour
 				// likely.
 				if(Random.Range(0,10) % 3 == 0)
 				{
-					add_sale(startPos + new Vector3(3.8f,0,Random.Range(- (5),5)));
-					add_sale(startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)));
+					add_sale(startPos + new Vector3(3.8f,0,Random.Range(-5,5)));
+					add_sale(startPos + new Vector3(-3.8f,0,Random.Range(-5,5)));
 				}
 				else if(Random.Range(0,10) % 3 == 1)
 				{
-					add_sale(startPos + new Vector3(3.8f,0,Random.Range(- (5),5)));
-					Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(- (10),10)), Quaternion.identity);
+					add_sale(startPos + new Vector3(3.8f,0,Random.Range(-5,5)));
+					Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-10,10)), Quaternion.identity);
 				}
 				else 
 				{
-					add_sale(startPos + new Vector3(-3.8f,0,Random.Range(- (5),5)));
-					Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (10),10)), Quaternion.identity);
+					add_sale(startPos + new Vector3(-3.8f,0,Random.Range(-5,5)));
+					Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-10,10)), Quaternion.identity);
 				}
 			}
 			else if(n2 == 1)
@@ -930,69 +930,69 @@ public class Add_Environment : MonoBehaviour
 				int count=Random.Range(6,8);
 				if(Random.Range(0,10) % 3 == 0)
 				{
-					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
-					int k=Random.Range(- (1),3);
+					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					int k=Random.Range(-1,3);
 					if(k == 0)coin_array(startPos + new Vector3(3.8f,0,(count - 1) * 2.5f),0,count);
-					Instantiate(banner2,startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)), Quaternion.identity);
-					k=Random.Range(- (1),3);
-					if(k == 0)coin_array(startPos + new Vector3(- (3.8f),0,(count - 1) * 2.5f),0,count);
+					Instantiate(banner2,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					k=Random.Range(-1,3);
+					if(k == 0)coin_array(startPos + new Vector3(-3.8f,0,(count - 1) * 2.5f),0,count);
 				}
 				else if(Random.Range(0,10) % 3 == 1)
 				{
-					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
-					int k=Random.Range(- (1),3);
+					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					int k=Random.Range(-1,3);
 					if(k == 0)coin_array(startPos + new Vector3(3.8f,0,(count - 1) * 2.5f),0,count);
-					Instantiate(train01,startPos + new Vector3(- (3.8f),0,Random.Range(- (10),10)), Quaternion.identity);
+					Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-10,10)), Quaternion.identity);
 				}
 				else 
 				{
-					Instantiate(banner1,startPos + new Vector3(-3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
-					int k=Random.Range(- (1),3);
-					if(k == 0)coin_array(startPos + new Vector3(- (3.8f),0,(count - 1) * 2.5f),0,count);
-					Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (10),10)), Quaternion.identity);
+					Instantiate(banner1,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					int k=Random.Range(-1,3);
+					if(k == 0)coin_array(startPos + new Vector3(-3.8f,0,(count - 1) * 2.5f),0,count);
+					Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-10,10)), Quaternion.identity);
 				}
 			}
 			break;
 		case 1:
-			Instantiate(train01,startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)), Quaternion.identity);
-			Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
 			n2=Random.Range(0,23)%3;
 			if(n2 == 0)
 			{
-				coin_array(startPos + new Vector3(0,0,- (20)),0,6);
+				coin_array(startPos + new Vector3(0,0,-20),0,6);
 			}
 			else if(n2 == 1)
 			{
-				add_sale(startPos + new Vector3(0,0,Random.Range(- (20),- (10))));
+				add_sale(startPos + new Vector3(0,0,Random.Range(-20,-10)));
 			}
 			else if(n2 == 2)
 			{
 				int count=Random.Range(6,8);
-				Instantiate(banner1,startPos + new Vector3(0,0,Random.Range(- (20),- (10))), Quaternion.identity);
-				int k=Random.Range(- (1),3);
+				Instantiate(banner1,startPos + new Vector3(0,0,Random.Range(-20,-10)), Quaternion.identity);
+				int k=Random.Range(-1,3);
 				if(k == 0)coin_array(startPos + new Vector3(3.8f,0,(count - 1) * 2.5f),0,count);
 			}
 			break;
 		case 2:
 			
-			Instantiate(train01,startPos + new Vector3(0,0,Random.Range(- (5),5)), Quaternion.identity);
+			Instantiate(train01,startPos + new Vector3(0,0,Random.Range(-5,5)), Quaternion.identity);
 			n2=Random.Range(0,23)%3;
 			if(n2 == 0)
 			{
 				if(Random.Range(0,10) % 3 == 0)
 				{
-					add_sale(startPos + new Vector3(3.8f,0,Random.Range(- (5),5)));
-					add_sale(startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)));
+					add_sale(startPos + new Vector3(3.8f,0,Random.Range(-5,5)));
+					add_sale(startPos + new Vector3(-3.8f,0,Random.Range(-5,5)));
 				}
 				else if(Random.Range(0,10) % 3 == 1)
 				{
-					add_sale(startPos + new Vector3(3.8f,0,Random.Range(- (5),5)));
-					Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(- (10),10)), Quaternion.identity);
+					add_sale(startPos + new Vector3(3.8f,0,Random.Range(-5,5)));
+					Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-10,10)), Quaternion.identity);
 				}
 				else 
 				{
-					add_sale(startPos + new Vector3(-3.8f,0,Random.Range(- (5),5)));
-					Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (10),10)), Quaternion.identity);
+					add_sale(startPos + new Vector3(-3.8f,0,Random.Range(-5,5)));
+					Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-10,10)), Quaternion.identity);
 				}
 			}
 			else if(n2 == 1)
@@ -1000,26 +1000,26 @@ public class Add_Environment : MonoBehaviour
 				int count=Random.Range(6,8);
 				if(Random.Range(0,10) % 3 == 0)
 				{
-					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
-					int k=Random.Range(- (1),3);
+					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					int k=Random.Range(-1,3);
 					if(k == 0)coin_array(startPos + new Vector3(3.8f,0,(count - 1) * 2.5f),0,count);
-					Instantiate(banner2,startPos + new Vector3(- (3.8f),0,Random.Range(- (5),5)), Quaternion.identity);
-					k=Random.Range(- (1),3);
-					if(k == 0)coin_array(startPos + new Vector3(- (3.8f),0,(count - 1) * 2.5f),0,count);
+					Instantiate(banner2,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					k=Random.Range(-1,3);
+					if(k == 0)coin_array(startPos + new Vector3(-3.8f,0,(count - 1) * 2.5f),0,count);
 				}
 				else if(Random.Range(0,10) % 3 == 1)
 				{
-					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
-					int k=Random.Range(- (1),3);
+					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					int k=Random.Range(-1,3);
 					if(k == 0)coin_array(startPos + new Vector3(3.8f,0,(count - 1) * 2.5f),0,count);
-					Instantiate(train01,startPos + new Vector3(- (3.8f),0,Random.Range(- (10),10)), Quaternion.identity);
+					Instantiate(train01,startPos + new Vector3(-3.8f,0,Random.Range(-10,10)), Quaternion.identity);
 				}
 				else 
 				{
-					Instantiate(banner1,startPos + new Vector3(-3.8f,0,Random.Range(- (5),5)), Quaternion.identity);
-					int k=Random.Range(- (1),3);
-					if(k == 0)coin_array(startPos + new Vector3(- (3.8f),0,(count - 1) * 2.5f),0,count);
-					Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(- (10),10)), Quaternion.identity);
+					Instantiate(banner1,startPos + new Vector3(-3.8f,0,Random.Range(-5,5)), Quaternion.identity);
+					int k=Random.Range(-1,3);
+					if(k == 0)coin_array(startPos + new Vector3(-3.8f,0,(count - 1) * 2.5f),0,count);
+					Instantiate(train01,startPos + new Vector3(3.8f,0,Random.Range(-10,10)), Quaternion.identity);
 				}
 			}
 			break;
@@ -1033,33 +1033,33 @@ public class Add_Environment : MonoBehaviour
 	public virtual void  add_on_coin_train(float location)
 	{
 		float n2=location;
-		if(n2 == - (3.8f))
+		if(n2 == -3.8f)
 		{
-			Instantiate(train02,startPos + new Vector3(- (3.8f),0,Random.Range(- (10),- (5))), Quaternion.identity);
-			if(Random.Range(- (1),2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(0,10)), Quaternion.identity);
+			Instantiate(train02,startPos + new Vector3(-3.8f,0,Random.Range(-10,-5)), Quaternion.identity);
+			if(Random.Range(-1,2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(0,10)), Quaternion.identity);
 			else Instantiate(train01,startPos + new Vector3(0,0,Random.Range(0,10)), Quaternion.identity);
-			Instantiate(train02,startPos + new Vector3(3.8f,0,Random.Range(- (10),- (5))), Quaternion.identity);
-			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(- (3.8f),5,34),0,5);
-			Instantiate(train01,startPos + new Vector3(- (3.8f),0,44), Quaternion.identity);
-			coin_array(startPos + new Vector3(- (3.8f),5,8),1,7);
-			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(- (3.8f),5,84),0,5);
-			Instantiate(train01,startPos + new Vector3(- (3.8f),0,94), Quaternion.identity);
-			coin_array(startPos + new Vector3(- (3.8f),5,60),1,7);
-			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(- (3.8f),5,138),0,5);
+			Instantiate(train02,startPos + new Vector3(3.8f,0,Random.Range(-10,-5)), Quaternion.identity);
+			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(-3.8f,5,34),0,5);
+			Instantiate(train01,startPos + new Vector3(-3.8f,0,44), Quaternion.identity);
+			coin_array(startPos + new Vector3(-3.8f,5,8),1,7);
+			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(-3.8f,5,84),0,5);
+			Instantiate(train01,startPos + new Vector3(-3.8f,0,94), Quaternion.identity);
+			coin_array(startPos + new Vector3(-3.8f,5,60),1,7);
+			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(-3.8f,5,138),0,5);
 			
-			Instantiate(train01,startPos + new Vector3(- (3.8f),0,148), Quaternion.identity);
-			coin_array(startPos + new Vector3(- (3.8f),5,112),1,7);
-			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(- (3.8f),5,192),0,5);
+			Instantiate(train01,startPos + new Vector3(-3.8f,0,148), Quaternion.identity);
+			coin_array(startPos + new Vector3(-3.8f,5,112),1,7);
+			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(-3.8f,5,192),0,5);
 			
-			Instantiate(train01,startPos + new Vector3(- (3.8f),0,202), Quaternion.identity);
-			coin_array(startPos + new Vector3(- (3.8f),5,164),1,7);
+			Instantiate(train01,startPos + new Vector3(-3.8f,0,202), Quaternion.identity);
+			coin_array(startPos + new Vector3(-3.8f,5,164),1,7);
 		}
 		else if(n2 == 3.8f)
 		{
-			Instantiate(train02,startPos + new Vector3(- (3.8f),0,Random.Range(- (10),- (5))), Quaternion.identity);
-			if(Random.Range(- (1),2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(0,10)), Quaternion.identity);
+			Instantiate(train02,startPos + new Vector3(-3.8f,0,Random.Range(-10,-5)), Quaternion.identity);
+			if(Random.Range(-1,2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(0,10)), Quaternion.identity);
 			else Instantiate(train01,startPos + new Vector3(0,0,Random.Range(0,10)), Quaternion.identity);
-			Instantiate(train02,startPos + new Vector3(3.8f,0,Random.Range(- (10),- (5))), Quaternion.identity);
+			Instantiate(train02,startPos + new Vector3(3.8f,0,Random.Range(-10,-5)), Quaternion.identity);
 			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(3.8f,5,34),0,5);
 			Instantiate(train01,startPos + new Vector3(3.8f,0,44), Quaternion.identity);
 			coin_array(startPos + new Vector3(3.8f,5,8),1,7);
@@ -1076,9 +1076,9 @@ public class Add_Environment : MonoBehaviour
 		}
 		else if(n2 == 0)
 		{
-			Instantiate(train02,startPos + new Vector3(- (3.8f),0,Random.Range(0,10)), Quaternion.identity);
-			if(Random.Range(- (1),2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(- (10),- (5))), Quaternion.identity);
-			else Instantiate(train01,startPos + new Vector3(0,0,Random.Range(- (10),- (5))), Quaternion.identity);
+			Instantiate(train02,startPos + new Vector3(-3.8f,0,Random.Range(0,10)), Quaternion.identity);
+			if(Random.Range(-1,2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(-10,-5)), Quaternion.identity);
+			else Instantiate(train01,startPos + new Vector3(0,0,Random.Range(-10,-5)), Quaternion.identity);
 			Instantiate(train02,startPos + new Vector3(3.8f,0,Random.Range(0,10)), Quaternion.identity);
 			if(Random.Range(0,3) == 0)coin_array(startPos + new Vector3(0,5,34),0,5);
 			Instantiate(train01,startPos + new Vector3(0,0,44), Quaternion.identity);
@@ -1102,26 +1102,26 @@ public class Add_Environment : MonoBehaviour
 	/// </summary>
 	public virtual void  on_coin_train(bool bug)
 	{
-		Instantiate(train02,startPos + new Vector3(- (3.8f),0,0), Quaternion.identity);
-		coin_array(startPos + new Vector3(- (3.8f),5,- (15)),0,6);
+		Instantiate(train02,startPos + new Vector3(-3.8f,0,0), Quaternion.identity);
+		coin_array(startPos + new Vector3(-3.8f,5,-15),0,6);
 		Instantiate(train02,startPos + new Vector3(3.8f,0,0), Quaternion.identity);
-		coin_array(startPos + new Vector3(3.8f,5,- (15)),0,6);
+		coin_array(startPos + new Vector3(3.8f,5,-15),0,6);
 		Instantiate(train02,startPos + new Vector3(0,0,0), Quaternion.identity);
-		coin_array(startPos + new Vector3(0,5,- (15)),0,6);
-		Instantiate(train01,startPos + new Vector3(- (3.8f),0,40), Quaternion.identity);
-		coin_array(startPos + new Vector3(- (3.8f),5,25),0,6);
+		coin_array(startPos + new Vector3(0,5,-15),0,6);
+		Instantiate(train01,startPos + new Vector3(-3.8f,0,40), Quaternion.identity);
+		coin_array(startPos + new Vector3(-3.8f,5,25),0,6);
 		Instantiate(train01,startPos + new Vector3(3.8f,0,40), Quaternion.identity);
 		coin_array(startPos + new Vector3(3.8f,5,25),0,6);
 		Instantiate(train01,startPos + new Vector3(0,0,40), Quaternion.identity);
 		coin_array(startPos + new Vector3(0,5,25),1,10);
-		Instantiate(train01,startPos + new Vector3(- (3.8f),0,80), Quaternion.identity);
-		coin_array(startPos + new Vector3(- (3.8f),5,65),0,6);
+		Instantiate(train01,startPos + new Vector3(-3.8f,0,80), Quaternion.identity);
+		coin_array(startPos + new Vector3(-3.8f,5,65),0,6);
 		Instantiate(train01,startPos + new Vector3(3.8f,0,80), Quaternion.identity);
 		coin_array(startPos + new Vector3(3.8f,5,65),0,6);
 		Instantiate(train01,startPos + new Vector3(0,0,80), Quaternion.identity);
 		coin_array(startPos + new Vector3(0,5,65),0,6);
-		Instantiate(train01,startPos + new Vector3(- (3.8f),0,120), Quaternion.identity);
-		coin_array(startPos + new Vector3(- (3.8f),5,105),1,10);
+		Instantiate(train01,startPos + new Vector3(-3.8f,0,120), Quaternion.identity);
+		coin_array(startPos + new Vector3(-3.8f,5,105),1,10);
 		
 		Instantiate(train01,startPos + new Vector3(3.8f,0,120), Quaternion.identity);
 		coin_array(startPos + new Vector3(3.8f,5,105),1,10); 
@@ -1129,8 +1129,8 @@ public class Add_Environment : MonoBehaviour
 		coin_array(startPos + new Vector3(0,5,105),1,10);
 		if(bug)
 		{
-			Instantiate(train01,startPos + new Vector3(- (3.8f),0,160), Quaternion.identity);
-			coin_array(startPos + new Vector3(- (3.8f),5,145),0,6);
+			Instantiate(train01,startPos + new Vector3(-3.8f,0,160), Quaternion.identity);
+			coin_array(startPos + new Vector3(-3.8f,5,145),0,6);
 			Instantiate(train01,startPos + new Vector3(3.8f,0,160), Quaternion.identity);
 			coin_array(startPos + new Vector3(3.8f,5,145),0,6);
 			Instantiate(train01,startPos + new Vector3(0,0,190), Quaternion.identity);
@@ -1172,17 +1172,17 @@ public class Add_Environment : MonoBehaviour
 		
 		Vector3 pos2=Vector3.zero;
 		Vector3 pos=startPos;
-		pos1.x=Random.Range(- (1),2) * 3.8f;
+		pos1.x=Random.Range(-1,2) * 3.8f;
 		while(true) 
 		{
-			pos2.x=Random.Range(- (1),2) * 3.8f;
+			pos2.x=Random.Range(-1,2) * 3.8f;
 			if(pos1.x != pos2.x)
 				break; 
 		}
 		pos1.y=0;
 		pos2.y=0;
-		pos1.z=Random.Range(- (10),10) + startPos.z;
-		pos2.z=Random.Range(- (10),10) + startPos.z;; 
+		pos1.z=Random.Range(-10,10) + startPos.z;
+		pos2.z=Random.Range(-10,10) + startPos.z;; 
 		while(pos1.x == pos.x || pos2.x == pos.x)pos.x=((pos.x / 3.8f + 2)%3-1) * 3.8f;
 		if(Random.Range(0,30)%2 == 0)
 			Instantiate(train01,pos1, Quaternion.identity);
@@ -1210,9 +1210,9 @@ public class Add_Environment : MonoBehaviour
 			}
 			
 			if(Random.Range(0,10)%4 == 0)
-				Instantiate(banner1,new Vector3(pos.x,pos.y,pos.z + Random.Range(- (20),20)), Quaternion.identity);
+				Instantiate(banner1,new Vector3(pos.x,pos.y,pos.z + Random.Range(-20,20)), Quaternion.identity);
 			else if(Random.Range(0,10)%4 == 1)
-				add_sale(new Vector3(pos.x,pos.y,pos.z + Random.Range(- (10),10)));
+				add_sale(new Vector3(pos.x,pos.y,pos.z + Random.Range(-10,10)));
 			else if(Random.Range(0,10)%4 == 2)
 				coin_array(new Vector3(pos.x,pos.y,pos.z - 15),0,6);
 		}
@@ -1220,13 +1220,13 @@ public class Add_Environment : MonoBehaviour
 		{
 			if(Random.Range(0,10)%3 == 0)
 			{
-				Instantiate(banner2,new Vector3(pos2.x,pos2.y,pos2.z + Random.Range(- (15),15)), Quaternion.identity);
-				Instantiate(banner1,new Vector3(pos.x,pos.y,pos.z + Random.Range(- (15),15)), Quaternion.identity);
+				Instantiate(banner2,new Vector3(pos2.x,pos2.y,pos2.z + Random.Range(-15,15)), Quaternion.identity);
+				Instantiate(banner1,new Vector3(pos.x,pos.y,pos.z + Random.Range(-15,15)), Quaternion.identity);
 			}
 			else if(Random.Range(0,10)%3 == 1)
 			{
-				add_sale(new Vector3(pos2.x,pos2.y,pos2.z + Random.Range(- (10),10)));
-				add_sale(new Vector3(pos.x,pos.y,pos.z + Random.Range(- (10),10)));
+				add_sale(new Vector3(pos2.x,pos2.y,pos2.z + Random.Range(-10,10)));
+				add_sale(new Vector3(pos.x,pos.y,pos.z + Random.Range(-10,10)));
 			}
 			else if(Random.Range(0,10)%3 == 2)
 				coin_array(new Vector3(pos2.x,pos2.y,pos2.z - 15),0,6);
@@ -1235,9 +1235,9 @@ public class Add_Environment : MonoBehaviour
 	}
 	public virtual void  add_coins()
 	{
-		coin_array(startPos + new Vector3(-3.8f,0,- (20)),0,9);
-		coin_array(startPos + new Vector3(3.8f,0,- (20)),0,9);
-		coin_array(startPos + new Vector3(0,0,- (20)),0,9);
+		coin_array(startPos + new Vector3(-3.8f,0,-20),0,9);
+		coin_array(startPos + new Vector3(3.8f,0,-20),0,9);
+		coin_array(startPos + new Vector3(0,0,-20),0,9);
 		int n1=Random.Range(0,30) % 5;
 		if(n1 == 0)
 		{
@@ -1273,19 +1273,19 @@ public class Add_Environment : MonoBehaviour
 		float pos=0;
 		Instantiate(this.moving_train,startPos + new Vector3(0,0,100), Quaternion.identity);
 		coin_array(startPos + new Vector3(0,0,15),0,8);
-		pos=Random.Range(- (1),2) * 3.8f;
+		pos=Random.Range(-1,2) * 3.8f;
 		Instantiate(this.moving_train,startPos + new Vector3(pos,0,100 + Random.Range(45,60)), Quaternion.identity);
 		coin_array(startPos + new Vector3(pos,0,65),0,8);
-		pos=Random.Range(- (1),2) * 3.8f;
+		pos=Random.Range(-1,2) * 3.8f;
 		Instantiate(this.moving_train,startPos + new Vector3(pos,0,100 + 2 * Random.Range(45,60)), Quaternion.identity);
 		coin_array(startPos + new Vector3(pos,0,115),0,8);
-		pos=Random.Range(- (1),2) * 3.8f;
+		pos=Random.Range(-1,2) * 3.8f;
 		Instantiate(this.moving_train,startPos + new Vector3(pos,0,100 + 3 * Random.Range(45,60)), Quaternion.identity);
 		coin_array(startPos + new Vector3(pos,0,165),0,8);
-		pos=Random.Range(- (1),2) * 3.8f;
+		pos=Random.Range(-1,2) * 3.8f;
 		Instantiate(this.moving_train,startPos + new Vector3(pos,0,100 + 4 * Random.Range(45,60)), Quaternion.identity);
 		coin_array(startPos + new Vector3(pos,0,215),0,8);
-		pos=Random.Range(- (1),2) * 3.8f;
+		pos=Random.Range(-1,2) * 3.8f;
 		Instantiate(this.moving_train,startPos + new Vector3(pos,0,100 + 5 * Random.Range(45,60)), Quaternion.identity);
 		coin_array(startPos + new Vector3(pos,0,265),0,8);
 	}
@@ -1389,7 +1389,7 @@ public class Add_Environment : MonoBehaviour
 			break;
 		case add_state.add_coin_train_one:
 			if(add_coin_train_one_counter == 0)
-				add_on_coin_train(Random.Range(- (1),2) * 3.8f);
+				add_on_coin_train(Random.Range(-1,2) * 3.8f);
 			if(add_coin_train_one_counter > 3)
 			{
 				if(Random.Range(0,13) % 2 == 0)
@@ -1497,21 +1497,21 @@ public class Add_Environment : MonoBehaviour
 			{
 				if(Random.Range(0,3) == 0)
 				{
-					add_sale(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
-					add_sale(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
+					add_sale(startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,Random.Range(-10,10)));
+					add_sale(startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,Random.Range(-10,10)));
 				}
 				
 				else if(Random.Range(0,3) == 1)
 				{
-					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(- (10),10)), Quaternion.identity);
-					Instantiate(banner2,startPos + new Vector3(- (3.8f),0,Random.Range(- (10),10)), Quaternion.identity);
-					coin_array(startPos + new Vector3(3.8f,0,Random.Range(- (10),10)),0,8);
-					coin_array(startPos + new Vector3(- (3.8f),0,Random.Range(- (10),10)),0,8);
+					Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(-10,10)), Quaternion.identity);
+					Instantiate(banner2,startPos + new Vector3(-3.8f,0,Random.Range(-10,10)), Quaternion.identity);
+					coin_array(startPos + new Vector3(3.8f,0,Random.Range(-10,10)),0,8);
+					coin_array(startPos + new Vector3(-3.8f,0,Random.Range(-10,10)),0,8);
 				}
 				else
 				{
-					coin_array(startPos + new Vector3(3.8f,0,Random.Range(- (10),10)),0,8);
-					coin_array(startPos + new Vector3(- (3.8f),0,Random.Range(- (10),10)),0,8);
+					coin_array(startPos + new Vector3(3.8f,0,Random.Range(-10,10)),0,8);
+					coin_array(startPos + new Vector3(-3.8f,0,Random.Range(-10,10)),0,8);
 				}
 			}
 			if(Random.Range(0,4) % 2 != 0)
@@ -1528,21 +1528,21 @@ public class Add_Environment : MonoBehaviour
 		case add_state.no_add_shop:
 			if(Random.Range(0,2) == 0)
 			{
-				add_sale(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
-				add_sale(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (10),10)));
+				add_sale(startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,Random.Range(-10,10)));
+				add_sale(startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,Random.Range(-10,10)));
 			}
 			
 			else if(Random.Range(0,2) == 1)
 			{
-				Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(- (10),10)), Quaternion.identity);
-				Instantiate(banner2,startPos + new Vector3(- (3.8f),0,Random.Range(- (10),10)), Quaternion.identity);
-				coin_array(startPos + new Vector3(3.8f,0,Random.Range(- (10),10)),0,8);
-				coin_array(startPos + new Vector3(- (3.8f),0,Random.Range(- (10),10)),0,8);
+				Instantiate(banner1,startPos + new Vector3(3.8f,0,Random.Range(-10,10)), Quaternion.identity);
+				Instantiate(banner2,startPos + new Vector3(-3.8f,0,Random.Range(-10,10)), Quaternion.identity);
+				coin_array(startPos + new Vector3(3.8f,0,Random.Range(-10,10)),0,8);
+				coin_array(startPos + new Vector3(-3.8f,0,Random.Range(-10,10)),0,8);
 			}
 			else
 			{
-				coin_array(startPos + new Vector3(3.8f,0,Random.Range(- (10),10)),0,8);
-				coin_array(startPos + new Vector3(- (3.8f),0,Random.Range(- (10),10)),0,8);
+				coin_array(startPos + new Vector3(3.8f,0,Random.Range(-10,10)),0,8);
+				coin_array(startPos + new Vector3(-3.8f,0,Random.Range(-10,10)),0,8);
 			}
 			add_item=add_state.add_shop_in;
 			break;
@@ -1568,31 +1568,31 @@ public class Add_Environment : MonoBehaviour
 			if(Random.Range(0,20)%3 == 0)
 			{
 				// Random.Range(0,2)*7.6-3.8 gives only the side lanes, -3.8 or 3.8.
-				Instantiate(banner1,startPos + new Vector3(Random.Range(0,2) * 3.8f * 2 - 3.8f,7,Random.Range(- (10),10)), Quaternion.identity);
-				Instantiate(banner2,startPos + new Vector3(0,7,Random.Range(- (10),10)), Quaternion.identity);
-				if(Random.Range(- (1),12) != 0)
+				Instantiate(banner1,startPos + new Vector3(Random.Range(0,2) * 3.8f * 2 - 3.8f,7,Random.Range(-10,10)), Quaternion.identity);
+				Instantiate(banner2,startPos + new Vector3(0,7,Random.Range(-10,10)), Quaternion.identity);
+				if(Random.Range(-1,12) != 0)
 				{
-					coin_array(startPos + new Vector3(Random.Range(0,2) * 3.8f * 2 - 3.8f,7,Random.Range(- (10),10)),0,6);
-					coin_array(startPos + new Vector3(Random.Range(0,2) * 3.8f * 2 - 3.8f,7,Random.Range(- (10),10)),0,6);
+					coin_array(startPos + new Vector3(Random.Range(0,2) * 3.8f * 2 - 3.8f,7,Random.Range(-10,10)),0,6);
+					coin_array(startPos + new Vector3(Random.Range(0,2) * 3.8f * 2 - 3.8f,7,Random.Range(-10,10)),0,6);
 				}
 			}
 			else if(Random.Range(0,20)%3 == 1)
 			{
-				add_sale(startPos + new Vector3(Random.Range(0,2) * 3.8f * 2 - 3.8f,7,Random.Range(- (10),10)));
-				add_sale(startPos + new Vector3(0,7,Random.Range(- (10),10)));
+				add_sale(startPos + new Vector3(Random.Range(0,2) * 3.8f * 2 - 3.8f,7,Random.Range(-10,10)));
+				add_sale(startPos + new Vector3(0,7,Random.Range(-10,10)));
 			}
 			else if(Random.Range(0,20)%3 == 2)
 			{
 				// Random.Range(-1,1) is -1 or 0, giving x as -3.8 or 3.8, which keeps the cleaner
 				// in a side lane.
-				Instantiate(cleaner,startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,7,26), Quaternion.identity);
+				Instantiate(cleaner,startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,7,26), Quaternion.identity);
 				
 				Instantiate(cleaner,startPos + new Vector3(0,7,26), Quaternion.identity);
-				coin_array(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,7,0),0,8);
+				coin_array(startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,7,0),0,8);
 				coin_array(startPos + new Vector3(0,7,0),0,8);
 				
 			}
-			Instantiate(cleaner,startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,26), Quaternion.identity);
+			Instantiate(cleaner,startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,26), Quaternion.identity);
 		}
 		else if(type == 2 || type == 3 || type == 4)
 		{
@@ -1606,10 +1606,10 @@ public class Add_Environment : MonoBehaviour
 			}
 			else if(Random.Range(0,20)%3 == 1)
 			{
-				Instantiate(cleaner,startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,26), Quaternion.identity);
+				Instantiate(cleaner,startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,26), Quaternion.identity);
 				
 				Instantiate(cleaner,startPos + new Vector3(0,0,26), Quaternion.identity);
-				coin_array(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,0),0,8);
+				coin_array(startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,0),0,8);
 				coin_array(startPos + new Vector3(0,0,0),0,8);
 			}
 			else 
@@ -1617,11 +1617,11 @@ public class Add_Environment : MonoBehaviour
 				// This is the only place shopping is cleared. Outdoor sections then stop heading
 				// back to the shop entrance.
 				shopping=false;
-				if(Random.Range(- (1),3) != 0)
+				if(Random.Range(-1,3) != 0)
 				{
-					Instantiate(banner1,startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (15),15)), Quaternion.identity);
-					coin_array(startPos + new Vector3(Random.Range(- (1),1) * 3.8f * 2 + 3.8f,0,Random.Range(- (5),5)),0,8);
-					add_sale(startPos + new Vector3(0,0,Random.Range(- (5),5)));
+					Instantiate(banner1,startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,Random.Range(-15,15)), Quaternion.identity);
+					coin_array(startPos + new Vector3(Random.Range(-1,1) * 3.8f * 2 + 3.8f,0,Random.Range(-5,5)),0,8);
+					add_sale(startPos + new Vector3(0,0,Random.Range(-5,5)));
 				}
 				add_item=add_state.no_add;
 			}
