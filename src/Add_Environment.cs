@@ -311,8 +311,6 @@ public class Add_Environment : MonoBehaviour
 	{
 		int ii = 0;
 		Vector3 item_pos=Vector3.zero;
-		Vector3 item_pos2=Vector3.zero;
-		Vector3 item_pos3=Vector3.zero;
 		int coin_ch=Random.Range(0,2);
 		Vector3 p1=Vector3.zero;
 		ii=Random.Range(0,5);
@@ -357,7 +355,6 @@ public class Add_Environment : MonoBehaviour
 			break;
 		default:
 			item_pos.y=8;
-			item_pos3.y=11;
 			break;
 			
 		}
@@ -386,9 +383,8 @@ public class Add_Environment : MonoBehaviour
 	public virtual void  coin_array(Vector3 strt,int arrtp,int count)
 	{
 		Vector3 pos=Vector3.zero;
-		int co=count;
 		for(int num=0;
-		num < co;
+		num < count;
 		num++)
 		{
 			switch(arrtp)
@@ -542,7 +538,7 @@ public class Add_Environment : MonoBehaviour
 				pos_y=7;
 				
 			}
-			GameObject cel=(GameObject)Instantiate(cleaner,new Vector3(pos_x,pos_y,pos_z), Quaternion.identity);
+			Instantiate(cleaner,new Vector3(pos_x,pos_y,pos_z), Quaternion.identity);
 		}
 	}
 	
@@ -611,7 +607,7 @@ public class Add_Environment : MonoBehaviour
 				{
 					if(pos[i].z < startPos.z-12 || pos[i].z > startPos.z+12)
 					{
-						if((m == 0))coin_array_banner(pos[i],0);
+						if(m == 0)coin_array_banner(pos[i],0);
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
@@ -627,7 +623,7 @@ public class Add_Environment : MonoBehaviour
 					{
 						if(pos[i].z < startPos.z-12 || pos[i].z > startPos.z+12)
 						{
-							if((m == 0))coin_array_banner(pos[i],0);
+							if(m == 0)coin_array_banner(pos[i],0);
 							else if(m == 1)add_sale(pos[i]);
 							else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 						}
@@ -647,7 +643,7 @@ public class Add_Environment : MonoBehaviour
 				{
 					if(pos[i].z < startPos.z-12 || pos[i].z > startPos.z-10)
 					{
-						if((m == 0))coin_array_banner(pos[i],0);
+						if(m == 0)coin_array_banner(pos[i],0);
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
@@ -663,7 +659,7 @@ public class Add_Environment : MonoBehaviour
 					{
 						if(pos[i].z < startPos.z-12 || pos[i].z > startPos.z-10)
 						{
-							if((m == 0))coin_array_banner(pos[i],0);
+							if(m == 0)coin_array_banner(pos[i],0);
 							else if(m == 1)add_sale(pos[i]);
 							else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 						}
@@ -682,7 +678,7 @@ public class Add_Environment : MonoBehaviour
 				{
 					if(pos[i].z < startPos.z + 10 || pos[i].z > startPos.z+12)
 					{
-						if((m == 0))coin_array_banner(pos[i],0);
+						if(m == 0)coin_array_banner(pos[i],0);
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
@@ -698,7 +694,7 @@ public class Add_Environment : MonoBehaviour
 					{
 						if(pos[i].z < startPos.z + 10 || pos[i].z > startPos.z+12)
 						{
-							if((m == 0))coin_array_banner(pos[i],0);
+							if(m == 0)coin_array_banner(pos[i],0);
 							else if(m == 1)add_sale(pos[i]);
 							else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 						}
@@ -716,7 +712,7 @@ public class Add_Environment : MonoBehaviour
 				print ("add_banner");
 				if(m==0)
 				{
-					if((n == 0)) Instantiate(banner2,pos[i], Quaternion.identity);
+					if(n == 0) Instantiate(banner2,pos[i], Quaternion.identity);
 					else Instantiate(banner1,pos[i], Quaternion.identity);
 				} 
 				if(m == 1)Instantiate(shoping_cart,pos[i], Quaternion.identity);
@@ -724,7 +720,7 @@ public class Add_Environment : MonoBehaviour
 				{
 					if(pos[i].z < startPos.z-12 || pos[i].z > startPos.z+12)
 					{
-						if((m == 0))coin_array_banner(pos[i],0);
+						if(m == 0)coin_array_banner(pos[i],0);
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
@@ -741,7 +737,7 @@ public class Add_Environment : MonoBehaviour
 				print ("add_banner");
 				if(m==0)
 				{
-					if((n == 0)) Instantiate(banner2,pos[i], Quaternion.identity);
+					if(n == 0) Instantiate(banner2,pos[i], Quaternion.identity);
 					else Instantiate(banner1,pos[i], Quaternion.identity);
 				} 
 				if(m == 1)Instantiate(sale,pos[i], Quaternion.identity);
@@ -749,7 +745,7 @@ public class Add_Environment : MonoBehaviour
 				{
 					if(pos[i].z < startPos.z-12 || pos[i].z > startPos.z+12)
 					{
-						if((m == 0))coin_array_banner(pos[i],0);
+						if(m == 0)coin_array_banner(pos[i],0);
 						else if(m == 1)add_sale(pos[i]);
 						else coin_array(pos[i] - new Vector3(0,0,15),Random.Range(0,2),Random.Range(5,8));
 					}
@@ -789,9 +785,6 @@ public class Add_Environment : MonoBehaviour
 	public virtual void  add_trains()
 	{
 		int n1=0,n2=0;
-		bool pos_t=false;
-		bool add_t01=false;
-		bool add_t02=false;
 		// n1 is 0 or 1 with equal weight and picks which side lane is used.
 		n1=Random.Range(0,10) % 2;
 		switch(add_train_island_counter)
@@ -897,9 +890,8 @@ public class Add_Environment : MonoBehaviour
 	/// </summary>
 	public virtual void  add_trains02()
 	{
-		int n1=add_train_island02_counter;
 		int n2=0;
-		switch(n1)
+		switch(add_train_island02_counter)
 		{
 		case 0:
 			Instantiate(train01,startPos + new Vector3(0,0,Random.Range(-5,5)), Quaternion.identity);
@@ -1032,8 +1024,7 @@ public class Add_Environment : MonoBehaviour
 	/// </summary>
 	public virtual void  add_on_coin_train(float location)
 	{
-		float n2=location;
-		if(n2 == -3.8f)
+		if(location == -3.8f)
 		{
 			Instantiate(train02,startPos + new Vector3(-3.8f,0,Random.Range(-10,-5)), Quaternion.identity);
 			if(Random.Range(-1,2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(0,10)), Quaternion.identity);
@@ -1054,7 +1045,7 @@ public class Add_Environment : MonoBehaviour
 			Instantiate(train01,startPos + new Vector3(-3.8f,0,202), Quaternion.identity);
 			coin_array(startPos + new Vector3(-3.8f,5,164),1,7);
 		}
-		else if(n2 == 3.8f)
+		else if(location == 3.8f)
 		{
 			Instantiate(train02,startPos + new Vector3(-3.8f,0,Random.Range(-10,-5)), Quaternion.identity);
 			if(Random.Range(-1,2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(0,10)), Quaternion.identity);
@@ -1074,7 +1065,7 @@ public class Add_Environment : MonoBehaviour
 			Instantiate(train01,startPos + new Vector3(3.8f,0,202), Quaternion.identity);
 			coin_array(startPos + new Vector3(3.8f,5,164),1,7);
 		}
-		else if(n2 == 0)
+		else if(location == 0)
 		{
 			Instantiate(train02,startPos + new Vector3(-3.8f,0,Random.Range(0,10)), Quaternion.identity);
 			if(Random.Range(-1,2) != 0)Instantiate(train02,startPos + new Vector3(0,0,Random.Range(-10,-5)), Quaternion.identity);
@@ -1163,11 +1154,6 @@ public class Add_Environment : MonoBehaviour
 	/// </summary>
 	public virtual void  add_random_trains()
 	{
-		int count=0;
-		bool pos_t=false;
-		bool add_t01=false;
-		bool add_t02=false;
-		
 		Vector3 pos1=new Vector3();
 		
 		Vector3 pos2=Vector3.zero;
@@ -1182,7 +1168,7 @@ public class Add_Environment : MonoBehaviour
 		pos1.y=0;
 		pos2.y=0;
 		pos1.z=Random.Range(-10,10) + startPos.z;
-		pos2.z=Random.Range(-10,10) + startPos.z;; 
+		pos2.z=Random.Range(-10,10) + startPos.z; 
 		while(pos1.x == pos.x || pos2.x == pos.x)pos.x=((pos.x / 3.8f + 2)%3-1) * 3.8f;
 		if(Random.Range(0,30)%2 == 0)
 			Instantiate(train01,pos1, Quaternion.identity);
@@ -1269,7 +1255,6 @@ public class Add_Environment : MonoBehaviour
 	/// </summary>
 	public virtual void  add_moving_trains_island()
 	{
-		int sel=0;
 		float pos=0;
 		Instantiate(this.moving_train,startPos + new Vector3(0,0,100), Quaternion.identity);
 		coin_array(startPos + new Vector3(0,0,15),0,8);
