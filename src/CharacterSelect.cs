@@ -40,7 +40,7 @@ public class CharacterSelect : MonoBehaviour {
          for (int i = 0; i < this.characterTransforms.Length; ++i)
          {
             Vector3 vec = this.characterTransforms[i].localPosition;
-            vec.x += this.moving * (10) * Time.deltaTime;
+            vec.x += this.moving * 10 * Time.deltaTime;
             this.characterTransforms[i].localPosition = vec;
          }
 
