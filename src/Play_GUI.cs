@@ -299,7 +299,7 @@ public class Play_GUI : MonoBehaviour {
 			
 			coinSkin.box.fontSize = 80 * Screen.width/1000;
 			GUI.skin =coinSkin;
-			str = "" + (int)GameAttribute.gameAttribute.coin;
+			str = "" + GameAttribute.gameAttribute.coin;
 			GUI.Box(new Rect(Screen.width*0.7f , Screen.height*0.08f , Screen.width*0.3f , Screen.height*0.07f),str);
 
 
